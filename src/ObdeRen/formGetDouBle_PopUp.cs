@@ -134,9 +134,7 @@ namespace ObdeRen
 		}
 		void Ok()
 		{
-			// The typed value is taken as it stands; the Min and Max clamping in Factor is not
-			// applied here.
-			dblFactor=txtFactor.Value;
+			Factor=txtFactor.Value;
 			DialogResult = DialogResult.OK;
 			Close();
 		}

@@ -179,11 +179,11 @@ namespace ObdeRen
 		{
 			lblHeading.Location = new Point();
 			lblWidth.Location = new Point(lblHeading.Left, lblHeading.Text.Length > 0 ? lblHeading.Bottom : 0);
+			nudWidth.Width = nudHeight.Width = intTextBoxWidth;
+			nudWidth.Location = new Point(Width - nudWidth.Width, lblWidth.Top);
 			// Height row sits under the width box, so the box must be placed before this, or the
 			// row uses the box's old bottom.
 			lblHeight.Location = new Point(lblWidth.Left, nudWidth.Bottom);
-			nudWidth.Width = nudHeight.Width = intTextBoxWidth;
-			nudWidth.Location = new Point(Width - nudWidth.Width, lblWidth.Top);
 			nudHeight.Location = new Point(Width - nudHeight.Width, lblHeight.Top);
 			Height = nudHeight.Bottom;
 
