@@ -64,10 +64,10 @@ namespace SPObjects
         public enuScrollingStyle ScrollingStyle { get { return eScrollingStyle; } set { eScrollingStyle = value; RecVisible_Changed = true; Show(); } }
 
         /// <summary>
-        /// The whole drawing area; with ScrollBars, scroll bars appear when it is larger than the
-        /// picture box.
+        /// The whole drawing area, or the background where that is larger; with ScrollBars, scroll
+        /// bars appear when it is larger than the picture box.
         /// </summary>
-        public Rectangle recSPArea { get { return _recSPArea; } set { _recSPArea = value; RecVisible_Changed = true; Show(); } }
+        public Rectangle recSPArea { get { return _recSPArea; } set { _recSPArea = value; RecVisible_Changed = true; Refresh(); } }
 
         public bool BuildingInProgress { get { return bolBuildingInProgress; } }
 
@@ -172,6 +172,8 @@ namespace SPObjects
             Size sz = recSPArea.Size;
             if (BackgroundImage != null) sz = new Size(Math.Max(sz.Width, BackgroundImage.Width), Math.Max(sz.Height, BackgroundImage.Height));
             if (sz.Width < 1 || sz.Height < 1) return;
+            // A drawing of another size needs the scroll bars laid out again.
+            if (bmpRendered == null || bmpRendered.Size != sz) RecVisible_Changed = true;
             bmpRendered = new Bitmap(sz.Width, sz.Height);
             using (Graphics g = Graphics.FromImage(bmpRendered))
             {
@@ -210,7 +212,7 @@ namespace SPObjects
 
         private void ScrollBars_Set()
         {
-            Size szArea = (recSPArea.Width > 0 && recSPArea.Height > 0) ? recSPArea.Size : bmpRendered.Size;
+            Size szArea = bmpRendered.Size;
             bool bolScroll = eScrollingStyle == enuScrollingStyle.ScrollBars;
             bolHScroll = false;
             bolVScroll = bolScroll && szArea.Height > szVisible_Get().Height;
