@@ -189,7 +189,6 @@ namespace Button_Matrix {
 		bool bolExit=false;
 		void formButtonMatrixResistanceCalculator_2_Disposed(object sender,EventArgs e) {
 			bolExit=true;
-			while (!tmr.Enabled) { }	// wait for tick event to end on its own
 			startInfo_Save();				// save all information to reboot
 		}
 		void LbtnPause_Click(object sender,EventArgs e) {
@@ -236,6 +235,7 @@ namespace Button_Matrix {
 				szMatrix.Height=Convert.ToInt32(lstString[0]);
 				lstString.RemoveAt(0);
 				txtGrowthRate.Value=Convert.ToDouble(lstString[0]);
+				GrowthRate=txtGrowthRate.Value;
 				lstString.RemoveAt(0);
 				pnlGetSize.Value=szMatrix;
 				Init(szMatrix);
@@ -250,10 +250,8 @@ namespace Button_Matrix {
 				}
 				for(int i=0;i<szMatrix.Width;i++) {
 					for(int j=0;j<szMatrix.Height;j++) {
-						// This uses the resistor values set by Init, before the saved values below
-						// are read, and VoltageMatrix will give different figures for the same
-						// resistors.
-						double vo=dblVcc*(lstRx[i].Value+lstRy[j].Value)/(lstRx[i].Value+lstRy[j].Value+Rc.Value);
+						// The best solution's own key voltages, from its Rc, Rx and Ry values.
+						double vo=dblVcc*lstBestSolution[0]/(lstBestSolution[1+i]+lstBestSolution[1+szMatrix.Width+j]+lstBestSolution[0]);
 						BestVoltagesMatrix[i,j]=vo;
 					}
 				}
@@ -480,9 +478,9 @@ namespace Button_Matrix {
 				lstVariancesInv.Add(val);
 				if (val<dblHighest_LeastVariance_Temp)
 					dblHighest_LeastVariance_Temp=val;
-				// Each gap is compared with 1+index rather than with a fixed target, so the sum
-				// grows with the distance of each gap from that index.
-				dblSumVariance_Temp+=Math.Abs(1+iNUm-val);
+				// Vcc is the key count plus one, so evenly spread keys lie 1 volt apart; the sum
+				// grows with each gap's distance from that 1 volt target.
+				dblSumVariance_Temp+=Math.Abs(1-val);
 			}
 			return lstVariancesInv;
 		}

@@ -709,11 +709,10 @@ namespace Button_Matrix
 
             // The tolerance window comes from the smallest gap between voltages. dblLeastVariance
             // is set only when bmpVoltageVariance is built, so it stays at 0 until the table has
-            // been drawn once. The window is a third of the gap on each side, so neighbouring
-            // windows leave about a third of the gap between them unclaimed. A gap of 0.1 V gives
-            // 20 counts, and the window is then +/-6.
+            // been drawn once. The window is half the gap on each side, so neighbouring windows
+            // meet. A gap of 0.1 V gives 20 counts, and the window is then +/-10.
             int intLeastVariance = (int)((double)(1024) * (dblLeastVariance / 5.0));
-            int intLeastHalfVariance = intLeastVariance / 3; //To catch all in between voltages the analog pin is getting
+            int intLeastHalfVariance = intLeastVariance / 2; //To catch all in between voltages the analog pin is getting
             List<classArduinoButton> lstArduinoButtons = new List<classArduinoButton>();
             for (int intColumn = 0; intColumn < gsMatrix.Value.Width; intColumn++)
             {
