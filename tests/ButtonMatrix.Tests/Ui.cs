@@ -38,5 +38,23 @@ namespace ButtonMatrix.Tests
         {
             Raise(c, "OnKeyDown", new KeyEventArgs(key));
         }
+
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <summary>
+        /// A field's value, private or not.
+        /// </summary>
+        public static T Get<T>(object o, string strField)
+        {
+            return (T)o.GetType().GetField(strField, Any).GetValue(o);
+        }
+
+        /// <summary>
+        /// Calls a method, private or not, that has no overload of the same name.
+        /// </summary>
+        public static object Call(object o, string strMethod, params object[] args)
+        {
+            return o.GetType().GetMethods(Any).Single(m => m.Name == strMethod && m.GetParameters().Length == args.Length).Invoke(o, args);
+        }
     }
 }
