@@ -189,7 +189,8 @@ namespace Button_Matrix {
 		bool bolExit=false;
 		void formButtonMatrixResistanceCalculator_2_Disposed(object sender,EventArgs e) {
 			bolExit=true;
-			startInfo_Save();				// save all information to reboot
+			// A search that was never started has nothing to reboot from.
+			if (lstResistors.Count>0) startInfo_Save();				// save all information to reboot
 		}
 		void LbtnPause_Click(object sender,EventArgs e) {
 			// Pause only toggles the timer; Searching keeps its value, so Reset will still queue
