@@ -266,16 +266,25 @@ namespace Button_Matrix {
 				}
 
 				// These five trailing fields follow each resistor's Value and Middle pair, in the
-				// same order the save getter writes them.
-				dblLeast_SumVariance=Convert.ToDouble(lstString[0]);
-				dblHighest_LeastVariance=Convert.ToDouble(lstString[1]);
+				// same order the save getter writes them; the counters are read first, for the
+				// report below.
 				intIteration=Convert.ToInt32(lstString[2]);
 				intBestSolutionFileCounter=Convert.ToInt32(lstString[3]);
 				intValidSolutionFileCounter=Convert.ToInt32(lstString[4]);
-				// The sum is worked out again from the loaded resistors rather than kept from the
-				// file.
+				// The report on load is made while the resistors hold the best solution: from the
+				// values Init set, Calculate takes it as a better solution and reports it, as it
+				// does every other. The saved position is then put back for the search.
+				double[] dblPosition=lstResistors.Select(r => r.Value).ToArray();
+				for (int i=0;i<lstResistors.Count;i++)
+					lstResistors[i].Value=lstBestSolution[i];
+				Calculate();
+				for (int i=0;i<lstResistors.Count;i++)
+					lstResistors[i].Value=dblPosition[i];
+				dblLeast_SumVariance=Convert.ToDouble(lstString[0]);
+				dblHighest_LeastVariance=Convert.ToDouble(lstString[1]);
+				// The sum is worked out again from the saved position's resistors rather than kept
+				// from the file.
 				dblLeast_SumVariance=Calculate();
-				ReportProgress(enuProgressReport.BestSolution);
 				Search_Start();
 			}
 		}

@@ -208,6 +208,10 @@ namespace ButtonMatrix.Tests
             for (int i = 0; i < 2; i++)
                 for (int j = 0; j < 2; j++)
                     Assert.Equal(Main.dblVcc * lstBest[0] / (lstBest[1 + i] + lstBest[3 + j] + lstBest[0]), Main.BestVoltagesMatrix[i, j], 9);
+            // The report made on load is the best solution's: its values and its key voltages at 5 V.
+            string strValid = Directory.GetFiles(strDir, "Matrix_ValidSolution_(2, 2)" + Main.intValidSolutionFileCounter.ToString("000") + "_*").Single();
+            Assert.StartsWith("2|2|" + string.Join("|", lstBest) + "|\r\n", File.ReadAllText(strValid));
+            Assert.Contains("Rc:\t" + lstBest[0] + "\t\t0:\t" + (5 * lstBest[0] / (lstBest[1] + lstBest[3] + lstBest[0])).ToString("0.000") + "\t", Ui.Get<TextBox>(frm, "txtBestSolution").Text);
         }
 
         [Fact]
