@@ -249,13 +249,6 @@ namespace Button_Matrix {
 					lstBestSolution.Add(v);
 					lstString.RemoveAt(0);
 				}
-				for(int i=0;i<szMatrix.Width;i++) {
-					for(int j=0;j<szMatrix.Height;j++) {
-						// The best solution's own key voltages, from its Rc, Rx and Ry values.
-						double vo=dblVcc*lstBestSolution[0]/(lstBestSolution[1+i]+lstBestSolution[1+szMatrix.Width+j]+lstBestSolution[0]);
-						BestVoltagesMatrix[i,j]=vo;
-					}
-				}
 				for(int i=0;i<lstResistors.Count;i++) {
 					string resValue=lstString[0];
 					lstString.RemoveAt(0);
@@ -272,8 +265,9 @@ namespace Button_Matrix {
 				intBestSolutionFileCounter=Convert.ToInt32(lstString[3]);
 				intValidSolutionFileCounter=Convert.ToInt32(lstString[4]);
 				// The report on load is made while the resistors hold the best solution: from the
-				// values Init set, Calculate takes it as a better solution and reports it, as it
-				// does every other. The saved position is then put back for the search.
+				// values Init set, Calculate takes it as a better solution, keeps its key voltages
+				// in BestVoltagesMatrix and reports it, as it does every other. The saved position
+				// is then put back for the search.
 				double[] dblPosition=lstResistors.Select(r => r.Value).ToArray();
 				for (int i=0;i<lstResistors.Count;i++)
 					lstResistors[i].Value=lstBestSolution[i];
