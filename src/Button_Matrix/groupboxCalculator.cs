@@ -435,10 +435,12 @@ namespace Button_Matrix
             Point ptStart_2 = new Point(btn_RxStart.Left + btn_RxStart.Width / 2, btn_RxStart.Bottom + 2 * this.intVccResistorGap + this.bmpResistor_Vertical_Dull.Height + 10);
             Point ptFinish_2 = new Point(btn_RxFinish.Left + btn_RxFinish.Width / 2, ptStart_2.Y);
             int intVoltageArrayGap = 25;
+            // Each get of a table returns a copy; this one of each is disposed once drawn.
+            Bitmap bmpArray = bmpVoltageArray, bmpVariance = bmpVoltageVariance;
             // Despite the name, this is the canvas width: the right edge of the grid plus the
             // wider of the two voltage tables.
-            int intHeightCircuit2 = btn_RyStart.Right + intVoltageArrayGap + ((bmpVoltageArray.Width > bmpVoltageVariance.Width) ? bmpVoltageArray.Width : bmpVoltageVariance.Width) + 5;
-            int intHeightCircuit = btn_RyStart.Top + bmpVoltageArray.Height + bmpVoltageVariance.Height + 5;
+            int intHeightCircuit2 = btn_RyStart.Right + intVoltageArrayGap + ((bmpArray.Width > bmpVariance.Width) ? bmpArray.Width : bmpVariance.Width) + 5;
+            int intHeightCircuit = btn_RyStart.Top + bmpArray.Height + bmpVariance.Height + 5;
             int intHeightRcResistor = ptStart_2.Y + 4 * this.intVccResistorGap + this.bmpResistor_Vertical_Dull.Height;
             int intHeight = (intHeightRcResistor > intHeightCircuit) ? intHeightRcResistor : intHeightCircuit;
             this.bmpBackground = new Bitmap(intHeightCircuit2, intHeight);
@@ -494,6 +496,7 @@ namespace Button_Matrix
                     bmpSpin.RotateFlip(RotateFlipType.Rotate90FlipNone);
                     Point pt5 = new Point(pt4.X + this.bmpResistor_Vertical_Dull.Width, pt4.Y + (this.bmpResistor_Vertical_Dull.Height - bmpSpin.Height) / 2);
                     g.DrawImage(bmpSpin, pt5);
+                    bmpSpin.Dispose();
                     Point pt6 = new Point(ptColumn.X, pt4.Y + this.bmpResistor_Vertical_Dull.Height);
                     Point pt7 = new Point(pt6.X, ptStart_2.Y);
                     g.DrawLine(pLine, pt6, pt7);
@@ -525,6 +528,7 @@ namespace Button_Matrix
                 bmpSpin2.RotateFlip(RotateFlipType.Rotate90FlipNone);
                 Point pt10 = new Point(pt9.X + this.bmpResistor_Vertical_Dull.Width, pt9.Y + (this.bmpResistor_Vertical_Dull.Height - bmpSpin2.Height) / 2);
                 g.DrawImage(bmpSpin2, pt10);
+                bmpSpin2.Dispose();
 
                 //Vcc drop
                 Point pt11 = new Point(pt8.X, pt8.Y + this.bmpResistor_Vertical_Dull.Height);
@@ -557,9 +561,11 @@ namespace Button_Matrix
                 g.DrawString(strAnalogVoltage, fntVcc, (dblAnalogVoltage == 0) ? Brushes.Black : Brushes.Red, ptAnalogVoltage);
 
                 //Voltage Array
-                g.DrawImage(bmpVoltageArray, new Point(intVoltageArrayGap + btn_RyStart.Right, btn_RyStart.Top));
+                g.DrawImage(bmpArray, new Point(intVoltageArrayGap + btn_RyStart.Right, btn_RyStart.Top));
 
-                g.DrawImage(bmpVoltageVariance, new Point(intVoltageArrayGap + btn_RyStart.Right, 5 + btn_RyStart.Top + bmpVoltageArray.Height));
+                g.DrawImage(bmpVariance, new Point(intVoltageArrayGap + btn_RyStart.Right, 5 + btn_RyStart.Top + bmpArray.Height));
+                bmpArray.Dispose();
+                bmpVariance.Dispose();
 
                 g.DrawImage(bmpResistanceColorCodes, new Point(5, 0));
 
@@ -572,7 +578,10 @@ namespace Button_Matrix
                 g1.FillRectangle(Brushes.White, new Rectangle(0, 0, bmpTemp.Width, bmpTemp.Height));
                 g1.DrawImage(this.bmpBackground, new Point(0, 0));
             }
+            this.bmpBackground.Dispose();
             this.bmpBackground = bmpTemp;
+            // The last drawing's background is shown no more once this one replaces it.
+            if (this.SPContainer.BackgroundImage != null) this.SPContainer.BackgroundImage.Dispose();
             this.SPContainer.BackgroundImage = this.bmpBackground;
             this.SPContainer.Building_Complete();
         }

@@ -72,9 +72,10 @@ namespace SPObjects
         public bool BuildingInProgress { get { return bolBuildingInProgress; } }
 
         /// <summary>
-        /// The whole rendered drawing.
+        /// A copy of the whole rendered drawing, which the caller may keep: each render disposes
+        /// the one before.
         /// </summary>
-        public Bitmap MyImage { get { return bmpRendered; } }
+        public Bitmap MyImage { get { return new Bitmap(bmpRendered); } }
 
         public classSweepAndPrune_Element cEleUnderMouse { get { return _cEleUnderMouse; } }
 
@@ -174,6 +175,7 @@ namespace SPObjects
             if (sz.Width < 1 || sz.Height < 1) return;
             // A drawing of another size needs the scroll bars laid out again.
             if (bmpRendered == null || bmpRendered.Size != sz) RecVisible_Changed = true;
+            if (bmpRendered != null) bmpRendered.Dispose();
             bmpRendered = new Bitmap(sz.Width, sz.Height);
             using (Graphics g = Graphics.FromImage(bmpRendered))
             {
