@@ -1240,7 +1240,10 @@ namespace Button_Matrix
             if (ofd.ShowDialog() == DialogResult.OK)
             {
                 string strValidSolutionInfo = System.IO.File.ReadAllText(ofd.FileName);
-                ParseValidSolution(strValidSolutionInfo);
+                // A file with too few or non-numeric fields is reported rather than left to end the
+                // program.
+                try { ParseValidSolution(strValidSolutionInfo); }
+                catch (Exception ex) when (ex is FormatException || ex is ArgumentOutOfRangeException) { MessageBox.Show(ex.Message, "Load"); }
             }
         }
 
