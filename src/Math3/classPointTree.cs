@@ -94,9 +94,10 @@ namespace Math3
 
         private string getPointString(PointF ptf)
         {
-            // The key uses the current culture's number format; point (3, 12) gives "3.12". Keys
-            // inserted under one culture can be missed when searched under another.
-            return ptf.X.ToString() + "." + ptf.Y.ToString();
+            // The key uses the current culture's number format; point (3, 12) gives "3|12". The
+            // bar is in no number, so (1.5, 2) and (1, 5.2) keep keys of their own. Keys inserted
+            // under one culture can be missed when searched under another.
+            return ptf.X.ToString() + "|" + ptf.Y.ToString();
         }
 
 

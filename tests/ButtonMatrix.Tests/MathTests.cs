@@ -61,6 +61,11 @@ namespace ButtonMatrix.Tests
             Assert.Equal(new List<object> { "a", "c" }, tree.Search(new Point(3, 12)));
             Assert.Equal(new List<object> { "b" }, tree.Search(new PointF(10, 2)));
             Assert.Empty(tree.Search(new Point(4, 4)));
+            // Fractional points whose figures run the same keep their own items.
+            object d = "d", e = "e";
+            tree.Insert(new PointF(1.5f, 2), ref d);
+            tree.Insert(new PointF(1, 5.2f), ref e);
+            Assert.Equal(new List<object> { "d" }, tree.Search(new PointF(1.5f, 2)));
         }
     }
 }
