@@ -83,9 +83,10 @@ namespace Math3
                 if (ptfSource[i].Y > maxY) maxY = (int)ptfSource[i].Y;
                 if (ptfSource[i].Y < minY) minY = (int)ptfSource[i].Y;
             }
-            // The width is the difference of the extremes: corners from -20 to 120 give 140.
-            szOutput.Width = maxX - minX;
-            szOutput.Height = maxY - minY;
+            // The size counts both extreme pixels: corners from -20 to 120 give 141, and a
+            // one-pixel-wide input stays one pixel wide.
+            szOutput.Width = maxX - minX + 1;
+            szOutput.Height = maxY - minY + 1;
 
             Bitmap bmpPre = new Bitmap(szOutput.Width, szOutput.Height);
             // This reads the same field as MaintainSize. When it is set, the output keeps the
@@ -109,6 +110,8 @@ namespace Math3
                 // Now fill new rotated bitmap with colors
                 g.FillRectangle(brBackDefault, new RectangleF(new PointF(0,0), szOutput));
                 g.FillPolygon(brTefDefault, ptfSource);
+                // The fill leaves out the right and bottom edge pixels; the outline takes them in.
+                g.DrawPolygon(new Pen(brTefDefault), ptfSource);
 
                 // Colour equality also compares whether a colour is a named known colour. The mask
                 // test below therefore uses colours read back from the bitmap, never
@@ -159,6 +162,7 @@ namespace Math3
 
                 g.DrawImage(bmpPre, rectTo, rectFrom, GraphicsUnit.Pixel);
             }
+            bmpPre.Dispose();
 
             return bmpTransformed;
         }
@@ -272,6 +276,7 @@ namespace Math3
 
             // The seed is a corner on the black outline, so the trace returns the outline pixels.
             List<Point> whiteSpaceTrace = TraceLine(bmpTemp, pts2[0]);
+            bmpTemp.Dispose();
             bool[,] markers = new bool[imgSize.Width, imgSize.Height];
             Bitmap bmpMarker = new Bitmap(imgSize.Width, imgSize.Height);
 
