@@ -477,8 +477,8 @@ namespace Button_Matrix {
 			lstVariancesInv.Add(0);
 			// Voltages arrive sorted, so each entry here is the gap between neighbouring key
 			// voltages; the leading 0 keeps the list the same length as the voltage list.
-			for (int iNUm=0;iNUm<lstVoltage.Count-1;iNUm++) {
-				double val=Math.Abs(lstVoltage[iNUm]-lstVoltage[iNUm+1]);
+			for (int iNum=0;iNum<lstVoltage.Count-1;iNum++) {
+				double val=Math.Abs(lstVoltage[iNum]-lstVoltage[iNum+1]);
 				lstVariancesInv.Add(val);
 				if (val<dblHighest_LeastVariance_Temp)
 					dblHighest_LeastVariance_Temp=val;

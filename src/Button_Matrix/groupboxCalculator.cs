@@ -48,7 +48,7 @@ namespace Button_Matrix
         Pen pRedLine = new Pen(Color.Red, 2);
         Pen pBlackLine = new Pen(Color.Black, 2);
 
-        Semaphore semPlaceObjectes = new Semaphore(1, 1);
+        Semaphore semPlaceObjects = new Semaphore(1, 1);
         bool bolIgnoreChanges = false;
 
         Bitmap _bmpVoltageArray = null;
@@ -151,19 +151,19 @@ namespace Button_Matrix
 
         private double[,] VoltageMatrix(Size szMatrix, double Rc, List<double> lstRx, List<double> lstRy, double Vcc)
         {
-            double[,] dblalVoltageArray = new double[szMatrix.Width, szMatrix.Height];
-            for (int intRow = 0; intRow < szMatrix.Width; intRow++)
+            double[,] vMatrix = new double[szMatrix.Width, szMatrix.Height];
+            for (int intColumn = 0; intColumn < szMatrix.Width; intColumn++)
             {
-                for (int intColumn = 0; intColumn < szMatrix.Height; intColumn++)
+                for (int intRow = 0; intRow < szMatrix.Height; intRow++)
                 {
                     // This is the divider voltage Vcc*Rc/(Rx+Ry+Rc). For example, Vcc=5, Rc=1000,
                     // Rx=1000 and Ry=2000 give 5*1000/4000 = 1.25 V. The sum is never zero when Rc
                     // is at least 1, which its own Min enforces.
-                    double dblVoltage = Vcc * Rc / (lstRx[intRow] + lstRy[intColumn] + Rc);
-                    dblalVoltageArray[intRow, intColumn] = dblVoltage;
+                    double dblVoltage = Vcc * Rc / (lstRx[intColumn] + lstRy[intRow] + Rc);
+                    vMatrix[intColumn, intRow] = dblVoltage;
                 }
             }
-            return dblalVoltageArray;
+            return vMatrix;
         }
 
         private void buildVoltageArray()
@@ -177,14 +177,14 @@ namespace Button_Matrix
             // Width*Height entries in row-major order until bmpVoltageVariance sorts it.
             this.dblVoltageArray = new double[this.gsMatrix.Value.Width, this.gsMatrix.Value.Height];
             lstVoltages.Clear(); ;
-            for (int intRow = 0; intRow < this.gsMatrix.Value.Width; intRow++)
+            for (int intColumn = 0; intColumn < this.gsMatrix.Value.Width; intColumn++)
             {
-                for (int intColumn = 0; intColumn < this.gsMatrix.Value.Height; intColumn++)
+                for (int intRow = 0; intRow < this.gsMatrix.Value.Height; intRow++)
                 {
                     // Vcc is fixed at 5 V here and in AnalogPin_Voltage. The variance caption
                     // rescales its sum by 5/dblVcc to match.
-                    double dblVoltage = 5.0 * Rc.Value / (lstRx[intRow].Value + lstRy[intColumn].Value + Rc.Value);
-                    dblVoltageArray[intRow, intColumn] = dblVoltage;
+                    double dblVoltage = 5.0 * Rc.Value / (lstRx[intColumn].Value + lstRy[intRow].Value + Rc.Value);
+                    dblVoltageArray[intColumn, intRow] = dblVoltage;
                     this.lstVoltages.Add(dblVoltage);
                 }
             }
@@ -342,11 +342,11 @@ namespace Button_Matrix
         /// </summary>
         private void ParseValidSolution(string strValidSolutionInfo)
         {
-            List<string> lsValidSolutionInfo = strValidSolutionInfo.Split('|').ToList();
-            int intValidSolutionColumns = Convert.ToInt32(lsValidSolutionInfo[0]);
-            lsValidSolutionInfo.RemoveAt(0);
-            int intValidSolutionRows = Convert.ToInt32(lsValidSolutionInfo[0]);
-            lsValidSolutionInfo.RemoveAt(0);
+            List<string> lstValidSolutionInfo = strValidSolutionInfo.Split('|').ToList();
+            int intValidSolutionColumns = Convert.ToInt32(lstValidSolutionInfo[0]);
+            lstValidSolutionInfo.RemoveAt(0);
+            int intValidSolutionRows = Convert.ToInt32(lstValidSolutionInfo[0]);
+            lstValidSolutionInfo.RemoveAt(0);
 
             // Assigning the size may already raise gsMatrix_ValueChanged and rebuild the controls.
             // The explicit rebuild is still needed when the size did not change, because it also
@@ -356,9 +356,9 @@ namespace Button_Matrix
             int intResistorCount = this.gsMatrix.Value.Width + this.gsMatrix.Value.Height + 1;
             for (int intIndex = 0; intIndex < intResistorCount; intIndex++)
             {
-                if (intIndex >= this.lstResistorLoadValues.Count) lstResistorLoadValues.Add((int)Convert.ToDouble(lsValidSolutionInfo[0]));
-                else lstResistorLoadValues[intIndex] = (int)Convert.ToDouble(lsValidSolutionInfo[0]);
-                lsValidSolutionInfo.RemoveAt(0);
+                if (intIndex >= this.lstResistorLoadValues.Count) lstResistorLoadValues.Add((int)Convert.ToDouble(lstValidSolutionInfo[0]));
+                else lstResistorLoadValues[intIndex] = (int)Convert.ToDouble(lstValidSolutionInfo[0]);
+                lstValidSolutionInfo.RemoveAt(0);
             }
             // This trims leftovers from a larger earlier solution so the list length equals the
             // resistor count exactly. RemoveRange with a count of 0 does nothing.
@@ -437,13 +437,13 @@ namespace Button_Matrix
             int intVoltageArrayGap = 25;
             // Each get of a table returns a copy; this one of each is disposed once drawn.
             Bitmap bmpArray = bmpVoltageArray, bmpVariance = bmpVoltageVariance;
-            // Despite the name, this is the canvas width: the right edge of the grid plus the
-            // wider of the two voltage tables.
-            int intHeightCircuit2 = btn_RyStart.Right + intVoltageArrayGap + ((bmpArray.Width > bmpVariance.Width) ? bmpArray.Width : bmpVariance.Width) + 5;
+            // The canvas width: the right edge of the grid plus the wider of the two voltage
+            // tables.
+            int intWidthCircuit = btn_RyStart.Right + intVoltageArrayGap + ((bmpArray.Width > bmpVariance.Width) ? bmpArray.Width : bmpVariance.Width) + 5;
             int intHeightCircuit = btn_RyStart.Top + bmpArray.Height + bmpVariance.Height + 5;
             int intHeightRcResistor = ptStart_2.Y + 4 * this.intVccResistorGap + this.bmpResistor_Vertical_Dull.Height;
             int intHeight = (intHeightRcResistor > intHeightCircuit) ? intHeightRcResistor : intHeightCircuit;
-            this.bmpBackground = new Bitmap(intHeightCircuit2, intHeight);
+            this.bmpBackground = new Bitmap(intWidthCircuit, intHeight);
             SPObjects.Button btnMouseOver = btnUnderMouse;
             // (-1,-1) matches no row or column, so nothing is highlighted when no button is
             // hovered.
@@ -786,18 +786,18 @@ namespace Button_Matrix
                     {
                         g.FillRectangle(Brushes.White, new RectangleF(0, 0, this._bmpVoltageArray.Width, this._bmpVoltageArray.Height));
                         g.DrawRectangle(new Pen(Color.Black, 2), new Rectangle(0, 0, this._bmpVoltageArray.Width - 1, this._bmpVoltageArray.Height - 1));
-                        for (int intRow = 0; intRow < this.gsMatrix.Value.Width; intRow++)
-                            g.DrawString(intRow.ToString(), fntVcc, Brushes.DarkGray, new Point(szItem.Width * intRow + intRowGap, 0));
-                        for (int intColumn = 0; intColumn < this.gsMatrix.Value.Height; intColumn++)
-                            g.DrawString(intColumn.ToString(), fntVcc, Brushes.DarkGray, new Point(0, szItem.Height * (1 + intColumn)));
-                        for (int intRow = 0; intRow < this.gsMatrix.Value.Width; intRow++)
+                        for (int intColumn = 0; intColumn < this.gsMatrix.Value.Width; intColumn++)
+                            g.DrawString(intColumn.ToString(), fntVcc, Brushes.DarkGray, new Point(szItem.Width * intColumn + intRowGap, 0));
+                        for (int intRow = 0; intRow < this.gsMatrix.Value.Height; intRow++)
+                            g.DrawString(intRow.ToString(), fntVcc, Brushes.DarkGray, new Point(0, szItem.Height * (1 + intRow)));
+                        for (int intColumn = 0; intColumn < this.gsMatrix.Value.Width; intColumn++)
                         {
-                            for (int intColumn = 0; intColumn < this.gsMatrix.Value.Height; intColumn++)
+                            for (int intRow = 0; intRow < this.gsMatrix.Value.Height; intRow++)
                             {
-                                Point ptLocation = new Point(intRow * szItem.Width + intRowGap, (intColumn + 1) * szItem.Height);
+                                Point ptLocation = new Point(intColumn * szItem.Width + intRowGap, (intRow + 1) * szItem.Height);
                                 try
                                 {
-                                    g.DrawString(dblVoltageArray[intRow, intColumn].ToString("0.00000"), fntVcc, Brushes.Black, ptLocation);
+                                    g.DrawString(dblVoltageArray[intColumn, intRow].ToString("0.00000"), fntVcc, Brushes.Black, ptLocation);
                                 }
                                 catch (Exception e)
                                 {
@@ -843,29 +843,28 @@ namespace Button_Matrix
                     // This is the number of text columns that fit across the width of the voltage
                     // table. The integer division runs before Ceiling, so it rounds down, and the
                     // result is 0 when one line is wider than the table.
-                    int intNumOfRows = (int)Math.Ceiling((double)(bmpVoltageArray.Width / (szLongestLine.Width + 15)));
+                    int intNumOfColumns = (int)Math.Ceiling((double)(bmpVoltageArray.Width / (szLongestLine.Width + 15)));
 
-                    int intNumOfColumns = 0;
+                    int intNumOfRows = 0;
                     bool bolRatioOutOfRange = false;
                     Size szMargin = new Size(15, 3);
                     Size szImageSize = new Size();
-                    if (intNumOfRows == 0)
+                    if (intNumOfColumns == 0)
                     {
                         bolRatioOutOfRange = true;
                         szImageSize = new Size(szLongestLine.Width, (1 + lstVoltages.Count) * szLongestLine.Height);
                     }
                     else
                     {
-                        // These are lines per text column. The loop below uses intNumOfColumns as
-                        // the vertical count, so the naming is swapped.
-                        intNumOfColumns = (int)Math.Ceiling((double)lstVoltages.Count / intNumOfRows);
-                        if (intNumOfColumns < 1)
+                        // These are lines per text column.
+                        intNumOfRows = (int)Math.Ceiling((double)lstVoltages.Count / intNumOfColumns);
+                        if (intNumOfRows < 1)
                         {
-                            intNumOfColumns = 1;
-                            intNumOfRows = lstLeastToGreatestVariance.Count;
+                            intNumOfRows = 1;
+                            intNumOfColumns = lstLeastToGreatestVariance.Count;
                         }
 
-                        szImageSize = new Size(intNumOfRows * (szLongestLine.Width + szMargin.Width), intNumOfColumns * (szLongestLine.Height + szMargin.Height) + szFirstLine.Height);
+                        szImageSize = new Size(intNumOfColumns * (szLongestLine.Width + szMargin.Width), intNumOfRows * (szLongestLine.Height + szMargin.Height) + szFirstLine.Height);
                         double dblRatioSize = (double)szImageSize.Height / (double)szImageSize.Width;
 
                         // An aspect ratio beyond 2:1 either way triggers a roughly square
@@ -876,15 +875,15 @@ namespace Button_Matrix
                     {
                         double dblArea = (double)szImageSize.Width * (double)szImageSize.Height;
                         double dblLocalSide = (double)Math.Sqrt(dblArea);
-                        intNumOfRows = (int)Math.Ceiling(dblLocalSide / (double)szLongestLine.Width);
-                        intNumOfColumns = (int)Math.Ceiling((double)lstVoltages.Count / intNumOfRows);
-                        if (intNumOfColumns < 1)
+                        intNumOfColumns = (int)Math.Ceiling(dblLocalSide / (double)szLongestLine.Width);
+                        intNumOfRows = (int)Math.Ceiling((double)lstVoltages.Count / intNumOfColumns);
+                        if (intNumOfRows < 1)
                         {
-                            intNumOfColumns = 1;
-                            intNumOfRows = lstLeastToGreatestVariance.Count;
+                            intNumOfRows = 1;
+                            intNumOfColumns = lstLeastToGreatestVariance.Count;
                         }
 
-                        szImageSize = new Size(intNumOfRows * (szLongestLine.Width + szMargin.Width), intNumOfColumns * (szLongestLine.Height + szMargin.Height) + szFirstLine.Height);
+                        szImageSize = new Size(intNumOfColumns * (szLongestLine.Width + szMargin.Width), intNumOfRows * (szLongestLine.Height + szMargin.Height) + szFirstLine.Height);
                     }
 
                     this._bmpVoltageVariance = new Bitmap(szImageSize.Width, szImageSize.Height);
@@ -896,9 +895,9 @@ namespace Button_Matrix
                         for (int intIndex = 0; intIndex < lstVoltages.Count; intIndex++)
                         {
                             string strLine = intIndex.ToString() + ") " + lstVoltages[intIndex].ToString(strDoubleFormat) + "V     " + lstLeastToGreatestVariance[intIndex].ToString(strDoubleFormat) + "V";
-                            int intRowIndex = intIndex / intNumOfColumns;
-                            int intColumnIndex = intIndex % intNumOfColumns;
-                            Point ptLocation = new Point(intRowIndex * (szLongestLine.Width + 15), szFirstLine.Height + szMargin.Height + intColumnIndex * (szLongestLine.Height + 2));
+                            int intColumnIndex = intIndex / intNumOfRows;
+                            int intRowIndex = intIndex % intNumOfRows;
+                            Point ptLocation = new Point(intColumnIndex * (szLongestLine.Width + 15), szFirstLine.Height + szMargin.Height + intRowIndex * (szLongestLine.Height + 2));
                             g.DrawString(strLine, fntVcc, Brushes.Black, ptLocation);
                         }
                     }
@@ -1228,7 +1227,7 @@ namespace Button_Matrix
             formButtonMatrixResistanceCalculator_2.intIteration = 0;
             formButtonMatrixResistanceCalculator_2.intBestSolutionFileCounter = 0;
             formButtonMatrixResistanceCalculator_2.intValidSolutionFileCounter = 0;
-            for (int itIndex = 0; itIndex < this.lstResistors.Count; itIndex++) formButtonMatrixResistanceCalculator_2.lstResistors[itIndex].Seed(lstResistors[itIndex].Value);
+            for (int intIndex = 0; intIndex < this.lstResistors.Count; intIndex++) formButtonMatrixResistanceCalculator_2.lstResistors[intIndex].Seed(lstResistors[intIndex].Value);
             formButtonMatrixResistanceCalculator_2.instance.Search_Start();
         }
 

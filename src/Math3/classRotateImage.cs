@@ -93,31 +93,31 @@ namespace Math3
             // input size and the rotated corners are cropped.
             Bitmap bmpTransformed = bolMaintainSize ? new Bitmap(bmpInput.Width, bmpInput.Height) : new Bitmap(szOutput.Width, szOutput.Height);
 
-            PointF ptcCenter = new PointF(szOutput.Width / 2, szOutput.Height / 2);
-            Brush brTefDefault = Brushes.LimeGreen;
-            Color rgbTefDefault = Color.LimeGreen;
+            PointF ptfPreCenter = new PointF(szOutput.Width / 2, szOutput.Height / 2);
+            Brush brPolygonDefault = Brushes.LimeGreen;
+            Color rgbPolygonDefault = Color.LimeGreen;
             Brush brBackDefault = Brushes.Salmon;
             Color rgbBackDefault = Color.Salmon;
 
             using (Graphics g = Graphics.FromImage(bmpPre))
             {
 
-                PointF ptfAdd = new PointF(minX, minY);
+                PointF ptfMin = new PointF(minX, minY);
                 // Shift the corners so the smallest X and Y become zero and the polygon lies
                 // inside bmpPre.
-                for (int i = 0; i < ptfSource.Length; i++) ptfSource[i] = classMath3.SubTwoPointFs(ptfSource[i], ptfAdd);
+                for (int i = 0; i < ptfSource.Length; i++) ptfSource[i] = classMath3.SubTwoPointFs(ptfSource[i], ptfMin);
 
                 // Now fill new rotated bitmap with colors
                 g.FillRectangle(brBackDefault, new RectangleF(new PointF(0,0), szOutput));
-                g.FillPolygon(brTefDefault, ptfSource);
+                g.FillPolygon(brPolygonDefault, ptfSource);
                 // The fill leaves out the right and bottom edge pixels; the outline takes them in.
-                g.DrawPolygon(new Pen(brTefDefault), ptfSource);
+                g.DrawPolygon(new Pen(brPolygonDefault), ptfSource);
 
                 // Colour equality also compares whether a colour is a named known colour. The mask
                 // test below therefore uses colours read back from the bitmap, never
                 // Color.LimeGreen itself. The centre of a rotated rectangle always lies inside its
                 // polygon.
-                rgbTefDefault = bmpPre.GetPixel((int)ptcCenter.X, (int)ptcCenter.Y);
+                rgbPolygonDefault = bmpPre.GetPixel((int)ptfPreCenter.X, (int)ptfPreCenter.Y);
                 rgbBackDefault = bmpPre.GetPixel(0, 0);
 
                 // Start from the pre image, generate pixels in the output image
@@ -131,9 +131,9 @@ namespace Math3
                         Color rgbTemp = bmpPre.GetPixel((int)ptfPix.X, (int)ptfPix.Y);
                         // Only pixels inside the polygon are resampled; outside pixels keep the
                         // background fill.
-                        if (rgbTemp == rgbTefDefault)
+                        if (rgbTemp == rgbPolygonDefault)
                         {
-                            classRadialCoordinate radPre = new classRadialCoordinate(ptcCenter, ptfPix);
+                            classRadialCoordinate radPre = new classRadialCoordinate(ptfPreCenter, ptfPix);
                             classRadialCoordinate radPost = new classRadialCoordinate(radPre.Radians + dblRadians, radPre.Magnitude);
                             PointF ptfTemp2 = radPost.toPointF();
 

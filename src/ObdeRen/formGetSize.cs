@@ -149,7 +149,7 @@ namespace ObdeRen
 			nudHeight.Text = Value.Height.ToString();
 			nudHeight.ValueChanged += nud_ValueChanged;
 			nudHeight.Tag = enuCoordinate.Height;
-			this.SizeChanged += PanelGetPoint_SizeChanged;
+			this.SizeChanged += PanelGetSize_SizeChanged;
 		}
 
 		private void nud_ValueChanged(object sender, EventArgs e)
@@ -171,7 +171,7 @@ namespace ObdeRen
 			}
 		}
 
-		private void PanelGetPoint_SizeChanged(object sender, EventArgs e)
+		private void PanelGetSize_SizeChanged(object sender, EventArgs e)
 		{
 			placeObjects();
 		}
