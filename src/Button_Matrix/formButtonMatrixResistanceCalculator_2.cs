@@ -177,7 +177,7 @@ namespace Button_Matrix {
 				lstResistors[i].next=lstResistors[i+1];
 			lstBestSolution.Clear();
 			for (int i=0;i<lstResistors.Count;i++)
-				lstBestSolution.Add((int)Math.Pow(2,30));		// invalid value
+				lstBestSolution.Add(Math.Pow(2,30));		// invalid value
 			intIteration=0;
 			intBestSolutionFileCounter=0;
 			dblLeast_SumVariance=dblLeast_SumVariance_Init;
@@ -305,8 +305,7 @@ namespace Button_Matrix {
 			}
 		}
 		void startInfo_Save() {
-			string str=startInfo_DataString;
-			File.WriteAllText(Filename_StartInfo,str);
+			File.WriteAllText(Filename_StartInfo,startInfo_DataString);
 		}
 		bool _bolSearching=false;
 		public bool Searching { get { return _bolSearching; } }
@@ -351,7 +350,7 @@ namespace Button_Matrix {
 			case enuProgressReport.BestSolution: {
 					double[,] temp=VoltageMatrix(5);
 					intBestSolutionFileCounter++;
-					string str=@""+DateTime.Now.Date.ToShortDateString()+" "+DateTime.Now.Hour.ToString("")+":"+DateTime.Now.Minute.ToString("00")+":"+DateTime.Now.Second.ToString("00")+" FileNum:"+intBestSolutionFileCounter+"\r\n";
+					string str=DateTime.Now.Date.ToShortDateString()+" "+DateTime.Now.Hour.ToString("")+":"+DateTime.Now.Minute.ToString("00")+":"+DateTime.Now.Second.ToString("00")+" FileNum:"+intBestSolutionFileCounter+"\r\n";
 					str+="("+szMatrix.Width+", "+szMatrix.Height+") Iteration = "+intIteration+"\r\n";
 					List<double> lstReal=new List<double>();
 					List<double> lstRealResult=new List<double>();
@@ -414,8 +413,7 @@ namespace Button_Matrix {
 						str+=ReportProgress_ResistorString(Rc);
 						str+=" \r\n";
 						for (int i=0;i<lstRx.Count;i++) {
-							string str1=ReportProgress_ResistorString(lstRx[i]);
-							str+=str1;
+							str+=ReportProgress_ResistorString(lstRx[i]);
 						}
 						txtResistors_X.Text=str;
 						txtResistors_X.Refresh();
@@ -423,8 +421,7 @@ namespace Button_Matrix {
 					if (classResistor.YChanged) {
 						str="Ry\r\n\r\n";
 						for (int i=0;i<lstRy.Count;i++) {
-							string str1=ReportProgress_ResistorString(lstRy[i]);
-							str+=str1;
+							str+=ReportProgress_ResistorString(lstRy[i]);
 						}
 						txtResistors_Y.Text=str;
 						txtResistors_Y.Refresh();
@@ -466,8 +463,7 @@ namespace Button_Matrix {
 				for (int iHeight=0;iHeight<szMatrix.Height;iHeight++) {
 					// The key voltage is the Rc share of a divider whose other side is the column
 					// and row resistor in series.
-					double res=Vcc*Rc.Value/(lstRx[iWidth].Value+lstRy[iHeight].Value+Rc.Value);
-					vMatrix[iWidth,iHeight]=res;
+					vMatrix[iWidth,iHeight]=Vcc*Rc.Value/(lstRx[iWidth].Value+lstRy[iHeight].Value+Rc.Value);
 				}
 			return vMatrix;
 		}
@@ -490,7 +486,6 @@ namespace Button_Matrix {
 		}
 		double Calculate() {
 			List<double> lstVoltage=new List<double>();
-			double dblVcc=formButtonMatrixResistanceCalculator_2.dblVcc;
 			double[,] vMatrix=VoltageMatrix(dblVcc);
 			for (int iWidth=0;iWidth<szMatrix.Width;iWidth++)
 				for (int iHeight=0;iHeight<szMatrix.Height;iHeight++)

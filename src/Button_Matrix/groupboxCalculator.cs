@@ -159,8 +159,7 @@ namespace Button_Matrix
                     // This is the divider voltage Vcc*Rc/(Rx+Ry+Rc). For example, Vcc=5, Rc=1000,
                     // Rx=1000 and Ry=2000 give 5*1000/4000 = 1.25 V. The sum is never zero when Rc
                     // is at least 1, which its own Min enforces.
-                    double dblVoltage = Vcc * Rc / (lstRx[intColumn] + lstRy[intRow] + Rc);
-                    vMatrix[intColumn, intRow] = dblVoltage;
+                    vMatrix[intColumn, intRow] = Vcc * Rc / (lstRx[intColumn] + lstRy[intRow] + Rc);
                 }
             }
             return vMatrix;
@@ -176,7 +175,7 @@ namespace Button_Matrix
             // The array and lstVoltages are rebuilt together, so lstVoltages always holds
             // Width*Height entries in row-major order until bmpVoltageVariance sorts it.
             this.dblVoltageArray = new double[this.gsMatrix.Value.Width, this.gsMatrix.Value.Height];
-            lstVoltages.Clear(); ;
+            lstVoltages.Clear();
             for (int intColumn = 0; intColumn < this.gsMatrix.Value.Width; intColumn++)
             {
                 for (int intRow = 0; intRow < this.gsMatrix.Value.Height; intRow++)
@@ -410,8 +409,7 @@ namespace Button_Matrix
                 double Rx = this.lstRx[ptIndex.X].Value;
                 double Ry = this.lstRy[ptIndex.Y].Value;
                 double Rc = this.Rc.Value;
-                double dblVoltage = 5.0 * Rc / (Rx + Ry + Rc);
-                return dblVoltage;
+                return 5.0 * Rc / (Rx + Ry + Rc);
             }
         }
 
@@ -543,7 +541,7 @@ namespace Button_Matrix
                     Point pt13 = new Point(pt12.X - intHolder, intTemp);
                     Point pt14 = new Point(pt12.X + intHolder, intTemp);
                     g.DrawLine(pLine2, pt13, pt14);
-                    intHolder = (int)((double)intHolder * 0.7);
+                    intHolder = (int)(intHolder * 0.7);
                 }
 
                 //Vcc to RC
@@ -720,7 +718,7 @@ namespace Button_Matrix
             // is set only when bmpVoltageVariance is built, so it stays at 0 until the table has
             // been drawn once. The window is half the gap on each side, so neighbouring windows
             // meet. A gap of 0.1 V gives 20 counts, and the window is then +/-10.
-            int intLeastVariance = (int)((double)(1024) * (dblLeastVariance / 5.0));
+            int intLeastVariance = (int)(1024 * (dblLeastVariance / 5.0));
             int intLeastHalfVariance = intLeastVariance / 2; //To catch all in between voltages the analog pin is getting
             List<classArduinoButton> lstArduinoButtons = new List<classArduinoButton>();
             for (int intColumn = 0; intColumn < gsMatrix.Value.Width; intColumn++)
@@ -729,8 +727,7 @@ namespace Button_Matrix
             }
             // The buttons are sorted by voltage so the generated if/else chain tests them in
             // ascending order.
-            IEnumerable<classArduinoButton> iArduinoButtons = lstArduinoButtons.OrderBy(btn => btn.Voltage);
-            lstArduinoButtons = iArduinoButtons.ToList();
+            lstArduinoButtons = lstArduinoButtons.OrderBy(btn => btn.Voltage).ToList();
             for (int intIndex = 0; intIndex < lstArduinoButtons.Count; intIndex++)
             {
                 if (intIndex > 0) strCode += "\r\n  else if ";
@@ -818,8 +815,7 @@ namespace Button_Matrix
                 {
                     // lstVoltages is sorted in place, so after this it no longer matches the
                     // row-major layout of the array.
-                    IEnumerable<double> tempEnumerable = lstVoltages.OrderBy(num => num, new ObdeRen.Compare_Double());
-                    this.lstVoltages = tempEnumerable.ToList();
+                    this.lstVoltages = lstVoltages.OrderBy(num => num, new ObdeRen.Compare_Double()).ToList();
                     List<double> lstLeastToGreatestVariance = new List<double>();
                     // Entry 0 of the gap list holds the lowest voltage itself, not a gap, so each
                     // line shows a voltage beside its distance from the voltage below it. An empty
@@ -832,10 +828,10 @@ namespace Button_Matrix
                     formButtonMatrixResistanceCalculator_2.Calculate_VoltageVariance(ref this.lstVoltages, ref dblLeastVariance, ref dblSumVariance);
                     for (int intIndex = 1; intIndex < lstVoltages.Count; intIndex++)
                     {
-                        double dblVariance = (double)Math.Abs(this.lstVoltages[intIndex] - this.lstVoltages[intIndex - 1]);
+                        double dblVariance = Math.Abs(this.lstVoltages[intIndex] - this.lstVoltages[intIndex - 1]);
                         lstLeastToGreatestVariance.Add(dblVariance);
                     }
-                    string strFirstLine = "Sum:" + (5.0 / formButtonMatrixResistanceCalculator_2.dblVcc * dblSumVariance).ToString(strDoubleFormat) + " Min:" + dblLeastVariance.ToString(strDoubleFormat); ;
+                    string strFirstLine = "Sum:" + (5.0 / formButtonMatrixResistanceCalculator_2.dblVcc * dblSumVariance).ToString(strDoubleFormat) + " Min:" + dblLeastVariance.ToString(strDoubleFormat);
                     Size szFirstLine = TextRenderer.MeasureText(strFirstLine, fntVcc);
 
                     string strLongestLine = (lstLeastToGreatestVariance.Count).ToString() + ") " + this.lstVoltages[0].ToString(strDoubleFormat) + "V     " + lstLeastToGreatestVariance[0].ToString(strDoubleFormat) + "V";
@@ -865,7 +861,7 @@ namespace Button_Matrix
                         }
 
                         szImageSize = new Size(intNumOfColumns * (szLongestLine.Width + szMargin.Width), intNumOfRows * (szLongestLine.Height + szMargin.Height) + szFirstLine.Height);
-                        double dblRatioSize = (double)szImageSize.Height / (double)szImageSize.Width;
+                        double dblRatioSize = (double)szImageSize.Height / szImageSize.Width;
 
                         // An aspect ratio beyond 2:1 either way triggers a roughly square
                         // re-layout, with each side taken as the square root of the area.
@@ -873,9 +869,9 @@ namespace Button_Matrix
                     }
                     if (bolRatioOutOfRange)
                     {
-                        double dblArea = (double)szImageSize.Width * (double)szImageSize.Height;
-                        double dblLocalSide = (double)Math.Sqrt(dblArea);
-                        intNumOfColumns = (int)Math.Ceiling(dblLocalSide / (double)szLongestLine.Width);
+                        double dblArea = (double)szImageSize.Width * szImageSize.Height;
+                        double dblLocalSide = Math.Sqrt(dblArea);
+                        intNumOfColumns = (int)Math.Ceiling(dblLocalSide / szLongestLine.Width);
                         intNumOfRows = (int)Math.Ceiling((double)lstVoltages.Count / intNumOfColumns);
                         if (intNumOfRows < 1)
                         {
@@ -902,8 +898,7 @@ namespace Button_Matrix
                         }
                     }
                 }
-                Bitmap bmpTemp = new Bitmap(this._bmpVoltageVariance);
-                return bmpTemp;
+                return new Bitmap(_bmpVoltageVariance);
             }
         }
         Bitmap bmpResistanceColorCodes

@@ -47,7 +47,7 @@ namespace ObdeRen
 			this.Controls.Add(lblHeading);
 			lblHeading.Text = strHeading;
 			lblHeading.AutoSize = true;
-			lblHeading.TextChanged += LblHeading_TextChanged; ;
+			lblHeading.TextChanged += LblHeading_TextChanged;
 
 			this.Controls.Add(pnlGetPoint);
 			this.Controls.Add(pnlGetSize);
