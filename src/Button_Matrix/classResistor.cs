@@ -25,9 +25,9 @@ namespace Button_Matrix
         /// <summary>
         /// Returns whether that resistor is among those changed.
         /// </summary>
-        public static bool XChanged { get { return bolResistorsChanged[0]; } }
-        public static bool YChanged { get { return bolResistorsChanged[1]; } }
-        public static bool CommonChanged { get { return bolResistorsChanged[2]; } }
+        public static bool XChanged { get { return bolResistorsChanged[(int)enuTypeResistor.X]; } }
+        public static bool YChanged { get { return bolResistorsChanged[(int)enuTypeResistor.Y]; } }
+        public static bool CommonChanged { get { return bolResistorsChanged[(int)enuTypeResistor.Common]; } }
 
         /// <summary>
         /// Called to clear out and claim any new changes to the resistors before testing combinations.

@@ -341,7 +341,7 @@ namespace Button_Matrix
         /// </summary>
         private void ParseValidSolution(string strValidSolutionInfo)
         {
-            List<string> lstValidSolutionInfo = strValidSolutionInfo.Split('|').ToList();
+            List<string> lstValidSolutionInfo = strValidSolutionInfo.Split(formButtonMatrixResistanceCalculator_2.chrSplitDelimiter).ToList();
             int intValidSolutionColumns = Convert.ToInt32(lstValidSolutionInfo[0]);
             lstValidSolutionInfo.RemoveAt(0);
             int intValidSolutionRows = Convert.ToInt32(lstValidSolutionInfo[0]);
@@ -675,7 +675,7 @@ namespace Button_Matrix
             else
             {
                 // The height and width are taken from the main form, with fixed margins.
-                this.Height = formButtonMatrixResistanceCalculator_2.instance.Height - this.Top - 45;
+                this.Height = formButtonMatrixResistanceCalculator_2.instance.Height - this.Top - formButtonMatrixResistanceCalculator_2.szForm.Height;
                 this.BringToFront();
             }            
             this.Width = formButtonMatrixResistanceCalculator_2.instance.Width - this.Left - formButtonMatrixResistanceCalculator_2.szForm.Width + 5;
@@ -1217,7 +1217,7 @@ namespace Button_Matrix
             // Init must run before the loop so that the algorithm's resistor list has this grid's
             // size and the same Rc, Rx, Ry order.
             formButtonMatrixResistanceCalculator_2.instance.Init(gsMatrix.Value);
-            formButtonMatrixResistanceCalculator_2.dblLeast_SumVariance = Double.MaxValue;
+            formButtonMatrixResistanceCalculator_2.dblLeast_SumVariance = formButtonMatrixResistanceCalculator_2.dblLeast_SumVariance_Init;
             formButtonMatrixResistanceCalculator_2.dblHighest_LeastVariance = 0;
             formButtonMatrixResistanceCalculator_2.intIteration = 0;
             formButtonMatrixResistanceCalculator_2.intBestSolutionFileCounter = 0;
@@ -1229,8 +1229,8 @@ namespace Button_Matrix
         private void btnLoad_Solution_Click(object sender, EventArgs e)
         {
             OpenFileDialog ofd = new OpenFileDialog();
-            ofd.DefaultExt = ".ValidSolution";
-            ofd.Filter = "Valid Slutions| *.ValidSolution";
+            ofd.DefaultExt = formButtonMatrixResistanceCalculator_2.ValidSolutionExtension;
+            ofd.Filter = "Valid Slutions| *" + formButtonMatrixResistanceCalculator_2.ValidSolutionExtension;
             if (ofd.ShowDialog() == DialogResult.OK)
             {
                 string strValidSolutionInfo = System.IO.File.ReadAllText(ofd.FileName);
