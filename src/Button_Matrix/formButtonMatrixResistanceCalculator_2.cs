@@ -220,8 +220,8 @@ namespace Button_Matrix {
 			Init(pnlGetSize.Value);
 			Search_Start();
 		}
-		string _strFilename_RestartInfo=Directory.GetCurrentDirectory()+@"\startInfo.txt";
-		string Filename_StartInfo { get { return _strFilename_RestartInfo; } }
+		string _strFilename_StartInfo=Directory.GetCurrentDirectory()+@"\startInfo.txt";
+		string Filename_StartInfo { get { return _strFilename_StartInfo; } }
 		void startInfo_Load() {
 			if(File.Exists(Filename_StartInfo)) {
 				string str=File.ReadAllText(Filename_StartInfo);
@@ -348,7 +348,7 @@ namespace Button_Matrix {
 		void ReportProgress(enuProgressReport eProgressReport) {
 			switch (eProgressReport) {
 			case enuProgressReport.BestSolution: {
-					double[,] temp=VoltageMatrix(5);
+					double[,] vMatrix5V=VoltageMatrix(5);
 					intBestSolutionFileCounter++;
 					string str=DateTime.Now.Date.ToShortDateString()+" "+DateTime.Now.Hour.ToString("")+":"+DateTime.Now.Minute.ToString("00")+":"+DateTime.Now.Second.ToString("00")+" FileNum:"+intBestSolutionFileCounter+"\r\n";
 					str+="("+szMatrix.Width+", "+szMatrix.Height+") Iteration = "+intIteration+"\r\n";
@@ -358,9 +358,9 @@ namespace Button_Matrix {
 					for (int i=0;i<szMatrix.Height;i++) {
 						string s="\t"+i.ToString()+":\t";
 						for (int j=0;j<szMatrix.Width;j++) {
-							s+=temp[j,i].ToString("0.000")+"\t";
+							s+=vMatrix5V[j,i].ToString("0.000")+"\t";
 							lstReal.Add(BestVoltagesMatrix[j,i]);
-							lstRealResult.Add(temp[j,i]);
+							lstRealResult.Add(vMatrix5V[j,i]);
 						}
 						lstStrPrefix.Add(s);
 					}

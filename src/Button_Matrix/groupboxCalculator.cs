@@ -532,16 +532,16 @@ namespace Button_Matrix
                 Point pt11 = new Point(pt8.X, pt8.Y + this.bmpResistor_Vertical_Dull.Height);
                 Point pt12 = new Point(pt11.X, pt11.Y + this.intVccResistorGap);
                 g.DrawLine(pLine2, pt11, pt12);
-                int intHolder = this.intVccResistorGap;
+                int intBarHalfWidth = this.intVccResistorGap;
                 // This draws a ground symbol of four bars, each about 0.7 times the width of the
                 // one above. The half-widths are 15, 10, 7 and 4.
                 for (int intIndex = 0; intIndex <= 3; intIndex++)
                 {
-                    int intTemp = pt12.Y + intIndex * this.intVccResistorGap / 2;
-                    Point pt13 = new Point(pt12.X - intHolder, intTemp);
-                    Point pt14 = new Point(pt12.X + intHolder, intTemp);
+                    int intBarY = pt12.Y + intIndex * this.intVccResistorGap / 2;
+                    Point pt13 = new Point(pt12.X - intBarHalfWidth, intBarY);
+                    Point pt14 = new Point(pt12.X + intBarHalfWidth, intBarY);
                     g.DrawLine(pLine2, pt13, pt14);
-                    intHolder = (int)(intHolder * 0.7);
+                    intBarHalfWidth = (int)(intBarHalfWidth * 0.7);
                 }
 
                 //Vcc to RC
